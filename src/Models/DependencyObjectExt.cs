@@ -4,7 +4,7 @@ using System.Windows.Media;
 
 namespace Models
 {
-    public static class DependencyObjectExt
+    public static partial class DependencyObjectExt
     {
         /// <summary>Searches for child objects with a given type in a given class and name.</summary>
         /// <returns>A list including all childs which are matching the given type and name.</returns>

@@ -39,7 +39,7 @@ namespace Custom.Controls.Helper
             cnn.Open();
 
             // Note: the password is required to password-protect the exported certificates.
-            return new SqliteCertificateDatabase(cnn as IDbConnection, "password");
+            return new SqliteCertificateDatabase(cnn, "password");
         }
 
     }
