@@ -43,5 +43,23 @@ namespace Custom.Tests
                 Assert.Same(strip, host.Panel.Parent);
             }
         }
+    
+        [Fact]
+        public void AttachmentDialogShowsItsTextsAndCancelCloses()
+        {
+            var dialog = new frmOpenOrSaveAttachment { LocalPath = "report.pdf", AttachmentName = "report.pdf", From = "bob@example.com" };
+            dialog.Show();
+
+            Assert.Equal("Anhang öffnen / speichern", dialog.Text);
+            Assert.Equal("Absender: bob@example.com\r\nAnhang: report.pdf", dialog.Controls["tbAttachment"].Text);
+            Assert.StartsWith("Willst du die Datei öffnen?", dialog.Controls["tbQuestion"].Text);
+            Assert.Equal("Öffnen", dialog.Controls["btnOpen"].Text);
+            Assert.Equal("Speichern", dialog.Controls["btnSave"].Text);
+            Assert.Equal("Abbrechen", dialog.Controls["btnCancel"].Text);
+
+            ((Button)dialog.Controls["btnCancel"]).PerformClick();
+            Assert.Equal(DialogResult.Cancel, dialog.DialogResult);
+            Assert.True(dialog.IsDisposed);
+        }
     }
 }

@@ -36,9 +36,9 @@ namespace Custom.Controls
                                              Translation.frmAttachment_From, From,
                                              Translation.frmAttachment_lblAttachment, AttachmentName);
             tbQuestion.Text = Translation.frmAttachment_Question;
-            btnOpen.Text = Translation.frmConfig_btnOpen;
-            btnSave.Text = Translation.frmConfig_btnSave;
-            btnCancel.Text = Translation.frmConfig_btnCancel;
+            btnOpen.Text = Translation.frmAttachment_btnOpen;
+            btnSave.Text = Translation.frmAttachment_btnSave;
+            btnCancel.Text = Translation.frmAttachment_btnCancel;
         }
         #endregion
 
