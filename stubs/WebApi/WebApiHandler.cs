@@ -1,7 +1,8 @@
 // Replacement for WebApi, the maker's client library for its archive web service, which can't be
 // had here: the types and members that WebApiWrapper calls. Each WebApiHandler call sends one HTTP
 // request for that call and its arguments to the server in ApiData, with ApiData's user and
-// password, and fills the Response from what came back. stubs/ArchiveServer answers these calls.
+// password, and fills the Response from what came back; a transport failure is an error of its own.
+// stubs/ArchiveServer answers these calls.
 using System;
 using System.IO;
 using System.Net;
@@ -110,7 +111,9 @@ namespace WebApi
             catch (WebException ex)
             {
                 _logger?.Warn(ex, "{0} {1} failed", method, path);
+                // No answer came: the failure itself is the error, its message the data.
                 result.response = new HttpResult { Status = ex.Status, Encoding = Encoding.UTF8, Data = Encoding.UTF8.GetBytes(ex.Message) };
+                result.error = new Error { code = (int)ex.Status, message = ex.Message };
                 return result;
             }
 
