@@ -335,8 +335,8 @@ namespace Custom.Controls.WPF
 																		.Where(r => r.Header.EncryptionMode != Models.EncryptionMode.Secure );
 			resNegative.ToList().ForEach(r =>
 			{
-				r.Header.EncryptionMode = Models.EncryptionMode.Secure;
 				r.Header.EncryptionType = Models.EncryptionType.Websafe;
+				r.Header.EncryptionMode = Models.EncryptionMode.Secure;
 			});
 
 			List<Models.Reciever> tmpElements = new List<Models.Reciever>();
