@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Custom.Controls.Helper;
 using Microsoft.Office.Interop.Outlook;
 using MimeKit;
