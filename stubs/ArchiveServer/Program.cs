@@ -100,12 +100,14 @@ namespace ArchiveServer
             var mail = Path.Combine(folder, path[1], path[2] + ".eml");
             if (!File.Exists(mail))
                 return 404;
-            var mime = MimeMessage.Load(mail);
-            switch (path.Length == 3 ? "" : path[3])
+            if (path.Length == 3)
             {
-                case "":
-                    data = File.ReadAllText(mail);
-                    return 200;
+                data = File.ReadAllText(mail);
+                return 200;
+            }
+            var mime = MimeMessage.Load(mail);
+            switch (path[3])
+            {
                 case "plain":
                     data = mime.TextBody;
                     return 200;
