@@ -54,7 +54,7 @@ namespace Custom.Tests
                 Assert.Contains("Subject: Report", mail.response.ToString());
                 Assert.False(WebApiWrapper.DoGetMail("m2", 2024, 3, out mail, out errorText));
                 Assert.Equal(NotFound, errorText);
-                Assert.False(WebApiWrapper.DoLogout(3, out errorText));
+                Assert.True(WebApiWrapper.DoLogout(3, out errorText));
 
                 WebApiWrapper.Init(new ApiData(url, "user", "wrong"), null);
                 Assert.False(WebApiWrapper.DoLogin(3, out login, out errorText));
@@ -139,16 +139,6 @@ namespace Custom.Tests
                 Assert.Equal(WebExceptionStatus.Timeout, resp.response.Status);
                 Assert.Equal(Encoding.UTF8.GetString(resp.response.Data), errorText);
                 Assert.Equal(2, server.Requests);
-            }
-        }
-
-        [Fact]
-        public void LogoutReturnsTheNegationOfTheCall()
-        {
-            using (new ScriptedServer(Tuple.Create(404, Ok)))
-            {
-                string errorText;
-                Assert.True(WebApiWrapper.DoLogout(3, out errorText));
             }
         }
 

@@ -67,7 +67,7 @@ namespace Custom.Controls.Helper
 
         /// <summary>
         /// Holds the status of whichever call finished last. It is not updated when the handler is
-        /// missing or the call type is unknown.
+        /// missing, the call type is unknown or the handler gave no response.
         /// </summary>
         public static HttpStatusCode LastStatusCode { get; set; }
 
@@ -94,14 +94,11 @@ namespace Custom.Controls.Helper
             return ret;
         }
 
-        /// <summary>
-        /// Returns the negation of the call result, so an accepted (200) logout yields false.
-        /// </summary>
         public static bool DoLogout(int maxTries, out string errorText)
         {
             Response tmpResp = null;
             bool ret = doApiCall(ApiCallType.Logout, maxTries, out tmpResp, out errorText);
-            return !ret;
+            return ret;
         }
         #endregion
 
@@ -337,7 +334,8 @@ namespace Custom.Controls.Helper
 
             // Both the status and the returned response come from the last attempt, even when it
             // failed.
-            LastStatusCode = tmpResp.response.StatusCode;
+            if (tmpResp != null)
+                LastStatusCode = tmpResp.response.StatusCode;
             response = tmpResp;
             return ret;
         }
