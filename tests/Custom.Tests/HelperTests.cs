@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.Data.SQLite;
 using System.IO;
 using Custom.Controls.Helper;
 using Microsoft.Office.Interop.Outlook;
@@ -32,6 +34,9 @@ namespace Custom.Tests
         public void CertificateStoreIsCreatedAndSharedThroughItsFile()
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sqlite");
+            // The store's password is a setting of the add-in's configuration.
+            var settings = (ApplicationSettingsBase)typeof(MySecureMimeContext).Assembly.GetType("Custom.Controls.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["CertificateStorePassword"] = "store secret of the tests";
             try
             {
                 using (var ctx = new MySecureMimeContext(path))
@@ -55,6 +60,14 @@ namespace Custom.Tests
                     var encrypted = ApplicationPkcs7Mime.Encrypt(ctx, new[] { alice }, new TextPart("plain") { Text = "hello" });
                     var decrypted = (TextPart)encrypted.Decrypt(ctx);
                     Assert.Equal("hello", decrypted.Text);
+                }
+
+                // The private keys are protected with the configured password, not a fixed one.
+                using (var cnn = new SQLiteConnection("Data Source=" + path + ";DateTimeFormat=Ticks"))
+                {
+                    cnn.Open();
+                    using (var ctx = new DefaultSecureMimeContext(new SqliteCertificateDatabase(cnn, "password")))
+                        Assert.ThrowsAny<Exception>(() => ApplicationPkcs7Mime.Sign(ctx, alice, DigestAlgorithm.Sha256, new TextPart("plain") { Text = "signed" }));
                 }
             }
             finally

@@ -38,8 +38,9 @@ namespace Custom.Controls.Helper
             var cnn = new SQLiteConnection(csb.ConnectionString);
             cnn.Open();
 
-            // Note: the password is required to password-protect the exported certificates.
-            return new SqliteCertificateDatabase(cnn, "password");
+            // Note: the password is required to password-protect the exported certificates. It is
+            // the setting CertificateStorePassword of the add-in's configuration.
+            return new SqliteCertificateDatabase(cnn, Properties.Settings.Default.CertificateStorePassword);
         }
 
     }

@@ -12,5 +12,14 @@ namespace Custom.Controls.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("password")]
+        public string CertificateStorePassword {
+            get {
+                return ((string)(this["CertificateStorePassword"]));
+            }
+        }
     }
 }
