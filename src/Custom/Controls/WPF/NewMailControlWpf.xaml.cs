@@ -114,10 +114,12 @@ namespace Custom.Controls.WPF
 					}
 				}
 			}
+			SetVisibility();
 		}
 		public void ClearAddressList()
 		{
 			RecieverList.Clear();
+			SetVisibility();
 		}
 		#endregion
 
@@ -254,8 +256,9 @@ namespace Custom.Controls.WPF
 		}
 		private void btnRemoveLast_Click(object sender, RoutedEventArgs e)
 		{
-			// Last throws when the list is empty.
-			RemoveItem(RecieverList.Last(), ref MyAccordion);
+			// An empty list has nothing to remove.
+			if (RecieverList.Count > 0)
+				RemoveItem(RecieverList.Last(), ref MyAccordion);
 		}
 		private void btnClear_Click(object sender, RoutedEventArgs e)
 		{
