@@ -116,7 +116,7 @@ namespace Models
                     // Any change, true or false, moves PinMode to SMS, which rewrites both flags
                     // for that mode.
                     PinMode = WebsafePinMode.SMS;
-                    OnPropertyChanged("IsEmailChecked");
+                    OnPropertyChanged("IsSmsChecked");
                 }
             }
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Models;
 using Xunit;
 
@@ -9,6 +10,8 @@ namespace Custom.Tests
         public void SettingAFlagMovesPinModeAndRewritesBothFlags()
         {
             var body = new Body(WebsafePinMode.SMS);
+            var changed = new List<string>();
+            body.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
             Assert.True(body.IsSmsChecked);
 
             body.IsEmailChecked = true;
@@ -20,6 +23,7 @@ namespace Custom.Tests
             Assert.Equal(WebsafePinMode.SMS, body.PinMode);
             Assert.False(body.IsEmailChecked);
             Assert.True(body.IsSmsChecked);
+            Assert.Equal(new[] { "IsEmailChecked", "IsSmsChecked" }, changed);
 
             body.PinMode = WebsafePinMode.None;
             Assert.False(body.IsEmailChecked);
