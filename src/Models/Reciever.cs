@@ -76,7 +76,7 @@ namespace Models
 
         private EncryptionMode GetRandomEncryptionMode()
         {
-            var rnd = new Random();
+            var rnd = new Random(Guid.NewGuid().GetHashCode());
             // The upper bound of Next is exclusive, so this gives 1 to 4, one value per mode with
             // equal chance.
             var num = rnd.Next(1, 5);
@@ -98,7 +98,7 @@ namespace Models
 
         private EncryptionType GetRandomEncryptionType()
         {
-            var rnd = new Random();
+            var rnd = new Random(Guid.NewGuid().GetHashCode());
             // Gives 2 to 6, and relies on those numbers being EncryptionType members.
             // ToFriendlyString returns an empty string for any other value.
             var num = rnd.Next(2, 7);
@@ -107,7 +107,7 @@ namespace Models
 
         private int GetRandomThreadSleepTime()
         {
-            var rnd = new Random();
+            var rnd = new Random(Guid.NewGuid().GetHashCode());
             // Gives 500 to 3000 ms inclusive.
             return rnd.Next(500, 3001);
         }
