@@ -10,48 +10,19 @@ namespace Models
     /// </summary>
     public class ModelBase : INotifyPropertyChanged
     {
-        private PropertyChangedEventHandler _propertyChanged;
-
         protected void OnPropertyChanged(string propertyName)
         {
             // With no subscribers, nothing is raised.
-            if(_propertyChanged != null)
+            if(PropertyChanged != null)
             {
-                _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
         /// <summary>
-        /// Add and remove use a compare-exchange loop, so handlers subscribed or removed from
-        /// different threads at the same time are not lost. Each pass retries until the field still
-        /// holds the delegate the new combination was built from.
+        /// A field-like event, whose add and remove the compiler makes safe for handlers subscribed
+        /// or removed from different threads at the same time.
         /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged
-        {
-            add
-            {
-                PropertyChangedEventHandler handler = this._propertyChanged;
-                PropertyChangedEventHandler comparand;
-                do
-                {
-                    comparand = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(comparand, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, value2, comparand);
-                }
-                while (handler != comparand);
-            }
-            remove
-            {
-                PropertyChangedEventHandler handler = this._propertyChanged;
-                PropertyChangedEventHandler comparand;
-                do
-                {
-                    comparand = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(comparand, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, value2, comparand);
-                }
-                while (handler != comparand);
-            }
-        }
+        public event PropertyChangedEventHandler PropertyChanged;
     }
 }
