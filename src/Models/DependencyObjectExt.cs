@@ -56,7 +56,7 @@ namespace Models
 
                 if (childItems != null)
                 {
-                    return (T) childItems;
+                    return childItems;
                 }
             }
 
