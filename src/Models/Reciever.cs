@@ -114,11 +114,9 @@ namespace Models
 
         private Task ResolveEncrytionTask(string email)
         {
-            Task task = null;
-
             // LongRunning gives the sleeping work its own thread. It runs off the UI thread, so
             // the property notifications raised below arrive on a worker thread.
-            task = Task.Factory.StartNew(() =>
+            return Task.Factory.StartNew(() =>
             { 
                 System.Threading.Thread.Sleep(GetRandomThreadSleepTime());
 
@@ -144,8 +142,6 @@ namespace Models
                 Header.EncryptionMode = mode;
 
             }, _cancelTokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.Current);
-
-            return task;
         }
     }
 }
