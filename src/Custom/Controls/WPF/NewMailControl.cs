@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-using Property = Microsoft.Office.Interop.Outlook;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace Custom.Controls.WPF
 {
@@ -31,7 +31,7 @@ namespace Custom.Controls.WPF
         /// <summary>
         /// Passed straight to the hosted WPF control, which exists from construction on.
         /// </summary>
-        public void UpdateAddressList(Property.Recipients recipients)
+        public void UpdateAddressList(Outlook.Recipients recipients)
         {
             uc.UpdateAddressList(recipients);
         }
